@@ -31,21 +31,21 @@ public static class Program
     public static Spawner Load(params string[] args)
     {
         Scene.Clear();
-        GameObject guy = new GameObject("Guy") { tag = "Guy" };
+        GameObject guy = new GameObject { tag = "Guy" };
         guy.AddComponent<Rigidbody>();
         guy.AddComponent<MeshRenderer>();
-        guy.AddComponent<Guy>().dead = new Material { name = "Dead" };
+        guy.AddComponent<Guy>().dead = new Material();
 
-        Spawner spawner = new GameObject("Spawner").AddComponent<Spawner>();
+        Spawner spawner = new GameObject().AddComponent<Spawner>();
         spawner.guy = guy;
-        spawner.virusMaterial = new Material { name = "Virus" };
-        spawner.healthyText = new GameObject("Healthy").AddComponent<Text>();
-        spawner.illText = new GameObject("Sick").AddComponent<Text>();
-        spawner.deadText = new GameObject("Dead").AddComponent<Text>();
+        spawner.virusMaterial = new Material();
+        spawner.healthyText = new GameObject().AddComponent<Text>();
+        spawner.illText = new GameObject().AddComponent<Text>();
+        spawner.deadText = new GameObject().AddComponent<Text>();
         spawner.startingPeople = args.Length > 0 ? int.Parse(args[0]) : spawner.startingPeople;
         spawner.startingWithVirus = args.Length > 1 ? int.Parse(args[1]) : spawner.startingWithVirus;
 
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        GameObject camera = new GameObject { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraController>();
         Scene.roots.AddRange(new[] { spawner.gameObject, camera });
@@ -57,9 +57,9 @@ public static class Program
      */
     public static void SetInput(string line)
     {
-        string[] words = (line ?? "0 0").Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        Input.axes["Mouse X"] = float.Parse(words[0]);
-        Input.axes["Mouse Y"] = float.Parse(words[1]);
+        string[] words = (line ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        Input.axes["Mouse X"] = float.Parse(words.ElementAtOrDefault(0) ?? "0");
+        Input.axes["Mouse Y"] = float.Parse(words.ElementAtOrDefault(1) ?? "0");
         Input.keys.Clear();
         Input.keys.UnionWith(words.Skip(2).Select(Enum.Parse<KeyCode>));
     }

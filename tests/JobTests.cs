@@ -65,6 +65,9 @@ public class JobTests
         Assert.Equal("Healthy: 29 Sick: 1 Dead: 0", Texts());
         Frames(1);
         Assert.Contains(guys, guy => guy.GetComponent<Rigidbody>().velocity.x != 0);
+        Program.Load("9", "9");
+        Frames(1);
+        Assert.All(Scene.All<Guy>(), guy => Assert.Single(guy.GetComponentsInChildren<Virus>()));
     }
 
     [Fact]
@@ -134,6 +137,8 @@ public class JobTests
         Assert.Equal(new Vector3(30, 90, 0), camera.rotation.eulerAngles);
         Assert.Equal(2.68, camera.position.x, 2);
         Assert.Equal(20, camera.position.y, 3);
+        Program.SetInput("");
+        Frames(1);
         Program.SetInput("-10 -100 LeftShift");
         Frames(1);
         Assert.Equal(new Vector3(80, 350, 0), camera.rotation.eulerAngles);

@@ -13,16 +13,14 @@ namespace UnityEngine;
 
 public class Object
 {
-    public string name;
-
     public static implicit operator bool(Object o) => o is not null;
 
     /*
-     * Makes a new object with the prefab's name, tag and copies of its components, as a child of parent
+     * Makes a new object with the prefab's tag and copies of its components, as a child of parent
      */
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
     {
-        GameObject copy = new(original.name) { tag = original.tag };
+        GameObject copy = new() { tag = original.tag };
         foreach (Component component in original.components.Skip(1))
         {
             copy.Add((Component)component.MemberwiseClone());
@@ -41,9 +39,8 @@ public class GameObject : Object
     public readonly List<Component> components = new();
     public Transform transform => (Transform)components[0];
 
-    public GameObject(string name)
+    public GameObject()
     {
-        this.name = name;
         Add(new Transform());
     }
 

@@ -108,10 +108,11 @@ public class Spawner : MonoBehaviour
         Guy[] guys = GetComponentsInChildren<Guy>();
         for (int i = 0; i < startingWithVirus; i++)
         {
-            int index = Random.Range(0, guys.Length);
+            int index = Random.Range(0, guys.Length - i);
             guys[index].gameObject.AddComponent<Virus>();
             guys[index].transform.GetComponent<Virus>().virus = virusMaterial;
             guys[index].transform.GetComponent<MeshRenderer>().material = virusMaterial;
+            guys[index] = guys[guys.Length - 1 - i];
         }
     }
 }
