@@ -11,7 +11,7 @@ public class Virus : MonoBehaviour
      * This variable is used to control the speed of the people with the virus
      * It is a factor that decreases the speed of the people with the virus every frame
      */
-    private float slowAmountInPercents = 0.995f;
+    private float slowFactor = 0.995f;
     /*
      * This variable is used to control the lifetime of the virus
      * It decreases over time and when it reaches 0, the person with the virus dies
@@ -57,7 +57,7 @@ public class Virus : MonoBehaviour
         }
         else
         {
-            GetComponent<Rigidbody>().velocity *= slowAmountInPercents;
+            GetComponent<Rigidbody>().velocity *= slowFactor;
             Debug.Log(GetComponent<Rigidbody>().velocity);
         }
     }
